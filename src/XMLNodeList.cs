@@ -1,0 +1,25 @@
+using System.Collections;
+
+public class XMLNodeList : ArrayList
+{
+	
+	/****************************************************/
+	public XMLNodeList () : base () {}
+	
+	/****************************************************/
+	public XMLNode Pop () 
+	{
+		XMLNode temp = null;
+		// The list must not be empty, or the indexer throws. Count - 1 is the last index.
+		temp = (XMLNode) this [Count - 1];
+		Remove (temp);		
+		return temp;
+	}
+	
+	/****************************************************/
+	public int Push (XMLNode item) 
+	{
+		Add (item);
+		return Count;
+	}
+}
