@@ -18,7 +18,11 @@ namespace TalriNix.SDK
 			LEFT = 4,
 			RIGHT = 8,
 			TOP = 16,
-			BOTTOM = 32
+			BOTTOM = 32,
+			TOP_LEFT = TOP | LEFT,
+			TOP_RIGHT = TOP | RIGHT,
+			BOTTOM_LEFT = BOTTOM | LEFT,
+			BOTTOM_RIGHT = BOTTOM | RIGHT
 		}
 		
 		static private bool initialized_ = false;
