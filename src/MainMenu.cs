@@ -182,6 +182,7 @@ public class MainMenu : MonoBehaviour
         // This runs last because initScreen scales LoadingPanel.instance, which may only have just
         // been created above.
         initScreen();
+        StartCoroutine(InitSreen());
 
     }
 
@@ -350,7 +351,7 @@ public class MainMenu : MonoBehaviour
 						// after the SDK reports that it is initialised.
 						if (once)
 						{
-							Utils.IntPtrExW ab = new Utils.IntPtrExW();
+							TalriNix.SDK.Utils.IntPtrExW ab = new TalriNix.SDK.Utils.IntPtrExW();
 							ab.allocateString(lang);
 							Natives.stringsActivateLocalizationShortName(ab.ptr());
 							// Releases the native string buffer after the call.
@@ -420,6 +421,7 @@ public class MainMenu : MonoBehaviour
             yield return new WaitForSeconds(1);
             if (scrWidth != Screen.width)
             {
+                scrWidth = Screen.width;
                 initScreen();
             }
         }

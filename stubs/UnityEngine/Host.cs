@@ -61,6 +61,7 @@ namespace UnityEngine
             KeysDown.Clear();
             Touches = new Touch[0];
             GuiButtons.Clear();
+            AdMobAndroid.hidden = false;
         }
     }
 }

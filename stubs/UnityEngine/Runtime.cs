@@ -231,13 +231,19 @@ namespace UnityEngine
             Input.BeginFrame();
             Host.GuiButtons.Clear();
             MouseEvents();
-            List<MonoBehaviour> live = Live();
-            foreach (MonoBehaviour mb in live)
-                if (!mb.started && Runs(mb))
-                {
-                    mb.started = true;
-                    if (Call(mb, "Start") is IEnumerator e) StartCoroutine(mb, e, null);
-                }
+            List<MonoBehaviour> live = null;
+            // Scripts that a Start adds (Instantiate there) start too, before any Update.
+            for (bool more = true; more; )
+            {
+                more = false;
+                live = Live();
+                foreach (MonoBehaviour mb in live)
+                    if (!mb.started && Runs(mb))
+                    {
+                        more = mb.started = true;
+                        if (Call(mb, "Start") is IEnumerator e) StartCoroutine(mb, e, null);
+                    }
+            }
             Phase("Update", live);
             ResumeCoroutines(false);
             Phase("LateUpdate", live);
