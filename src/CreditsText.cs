@@ -7,7 +7,7 @@ using System.IO;
 /// Positions and scrolls the credits label for the current language every frame, based on
 /// CreditsPanel.isShow.
 /// </summary>
-public class CreditsText
+public class CreditsText : MonoBehaviour
 {
 
     private TextAsset[] langFiles;

@@ -102,8 +102,7 @@ public class RecordPanel : MonoBehaviour {
 		if(error_code == 0){
 			str1 = string.Empty;
 			str2 = string.Empty;
-			// Assumes at least ten entries in each array; fewer would throw an index exception.
-			for(int i = 0; i < 10; i++){
+			for(int i = 0; i < positions.Length; i++){
 				str1 += positions[i].ToString() + ".  " + names[i] + "\n";
 				str2+=records[i].ToString() + "\n";
 			}
