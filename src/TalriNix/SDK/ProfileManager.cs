@@ -130,11 +130,15 @@ namespace TalriNix.SDK
 			});
 			
 			Natives.profileRegisterLoadCallback((IntPtr ptr) => {
+				on_load_(new IntPtrExR(ptr).readInt8Array());
 			});
 			
 			Natives.profileRegisterSaveCallback(() => {
-				
-				return IntPtr.Zero;
+				byte[] data = on_save_();
+				IntPtrExW intexw = new IntPtrExW();
+				intexw.allocate(data.Length + 4, true);
+				intexw.writeInt8Array(data);
+				return intexw.ptr();
 			});
 			
 			// The server blob is a 32-bit length followed by that many bytes. When the comparator

@@ -59,7 +59,7 @@ namespace TalriNix.SDK
 		
 		static public string getKeyString(KeyString key)
 		{
-			return null;
+			return sdk_strings_[key.ToString()];
 		}	
 		
 		static public void activateLocalization(int index)
