@@ -4,7 +4,7 @@ using UnityEngine;
 
 public enum AdMobAndroidAd { BANNER, FULL_BANNER, LEADERBOARD }
 
-public enum AdMobAdPlacement { TOP_CENTER, BOTTOM_CENTER }
+public enum AdMobAdPlacement { BOTTOM_CENTER }
 
 public static class AdMobAndroid
 {

@@ -16,19 +16,15 @@ public class UITexture : MonoBehaviour
 
 public class UIFont
 {
-    public enum SymbolStyle { None, Uncolored, Colored }
+    public enum SymbolStyle { None }
 
-    /// <summary>Sizes relative to the label's scale: a line is 1 high, a character half as wide.</summary>
-    public float lineHeight = 1f;
-    public float charWidth = 0.5f;
-
-    /// <summary>Width: the longest line's characters x charWidth; height: the lines x lineHeight.</summary>
+    /// <summary>Relative to the label's scale: width half the longest line's characters, height the lines.</summary>
     public Vector2 CalculatePrintedSize(string text, bool encoding, SymbolStyle symbolStyle)
     {
         if (string.IsNullOrEmpty(text)) return Vector2.zero;
         int longest = 0;
         string[] lines = text.Split('\n');
         foreach (string line in lines) if (line.Length > longest) longest = line.Length;
-        return new Vector2(longest * charWidth, lines.Length * lineHeight);
+        return new Vector2(longest * 0.5f, lines.Length);
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Java bridge (AndroidJavaClass, AndroidJavaObject, AndroidJNI): there is no Java
 // here, so each call is logged and answers a stand-in object or the default value.
-using System;
 using System.Linq;
 
 namespace UnityEngine
@@ -9,9 +8,7 @@ namespace UnityEngine
     {
         readonly string name;
 
-        internal AndroidJavaObject(string name, bool quiet) { this.name = name; }
-
-        public AndroidJavaObject(string className, params object[] args) : this(className, true) { Log("new " + className, args); }
+        internal AndroidJavaObject(string name) { this.name = name; }
 
         public void Call(string methodName, params object[] args) { Log(name + "." + methodName, args); }
         public void CallStatic(string methodName, params object[] args) { Log(name + "." + methodName, args); }
@@ -24,11 +21,11 @@ namespace UnityEngine
         static T Answer<T>(string what, object[] args)
         {
             Log(what, args);
-            if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T))) return (T)(object)new AndroidJavaObject(what, true);
+            if (typeof(AndroidJavaObject).IsAssignableFrom(typeof(T))) return (T)(object)new AndroidJavaObject(what);
             return default(T);
         }
 
-        static void Log(string what, object[] args)
+        internal static void Log(string what, object[] args)
         {
             string list = args == null ? "" : "(" + string.Join(", ", args.Select(a => a == null ? "null" : a.ToString())) + ")";
             Host.Log?.Invoke("android: " + what + list);
@@ -37,7 +34,7 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className) { }
+        public AndroidJavaClass(string className) : base(className) { Log("new " + className, new object[0]); }
     }
 
     public static class AndroidJNI

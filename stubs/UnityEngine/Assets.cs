@@ -26,13 +26,12 @@ namespace UnityEngine
         /// <summary>A material from shader source text (the text itself is not used).</summary>
         public Material(string contents) { }
 
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public Texture mainTexture { get { return Get(textures, "_MainTex", null); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return Get(offsets, "_MainTex", Vector2.zero); } }
         public Vector2 mainTextureScale { get { return Get(scales, "_MainTex", new Vector2(1, 1)); } }
         public Color color { get { return Get(colors, "_Color", Color.white); } set { SetColor("_Color", value); } }
 
         public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
-        public Texture GetTexture(string propertyName) { return Get(textures, propertyName, null); }
         public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
         public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
         public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
@@ -48,7 +47,6 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width, height;
         public int anisoLevel;
         public float mipMapBias;
         public FilterMode filterMode;
@@ -57,17 +55,16 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public class RenderTexture : Texture
     {
         public static RenderTexture active;
-        public int depth;
         public RenderTextureFormat format;
         public bool isCubemap, isPowerOfTwo, useMipMap;
 
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        public RenderTexture(int width, int height, int depth) { }
 
         public bool Create() { return true; }
     }

@@ -1,21 +1,16 @@
 // Stand-in for UnityEngine.Camera (orthographic maths only, nothing is drawn): screen x runs
 // 0..width left to right, y 0..height bottom to top, the centre of the camera's pixel rect is the
 // camera's position, and orthographicSize is half the view height in world units.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Depth = 3 }
 
     public class Camera : Behaviour
     {
         public bool orthographic;
         public float orthographicSize = 5;
-        public float depth;
         public int cullingMask = -1;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
-        public RenderTexture targetTexture;
+        public CameraClearFlags clearFlags;
         public float nearClipPlane = 0.3f, farClipPlane = 1000;
         /// <summary>The viewport, as fractions of the screen.</summary>
         public Rect rect = new Rect(0, 0, 1, 1);
@@ -32,17 +27,7 @@ namespace UnityEngine
         }
         public static Camera mainCamera { get { return main; } }
 
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> list = new List<Camera>();
-                foreach (GameObject go in Runtime.Scene()) foreach (Camera c in go.GetComponents<Camera>()) if (c.enabled) list.Add(c);
-                return list.ToArray();
-            }
-        }
-
-        public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
+        Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 
         public int pixelWidth { get { return (int)pixelRect.width; } }
         public int pixelHeight { get { return (int)pixelRect.height; } }

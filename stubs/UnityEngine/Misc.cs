@@ -36,14 +36,12 @@ namespace UnityEngine
         public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
-        public float deltaTime;
-        public int tapCount;
         public TouchPhase phase;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public enum RuntimePlatform
     {
@@ -59,9 +57,9 @@ namespace UnityEngine
         SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
     }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGB1555 = 6 }
+    public enum FilterMode { Point }
+    public enum TextureWrapMode { Clamp = 1 }
+    public enum RenderTextureFormat { ARGB1555 = 6 }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }

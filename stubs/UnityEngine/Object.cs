@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
+    public enum HideFlags { HideAndDontSave = 13 }
 
     public class Object
     {
@@ -32,25 +32,15 @@ namespace UnityEngine
 
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+        /// <summary>Clones a GameObject (the game instantiates GameObjects only).</summary>
+        public static Object Instantiate(Object original) { return Runtime.Instantiate((GameObject)original); }
 
-        public static Object Instantiate(Object original) { return Runtime.Instantiate(original, null, Quaternion.identity); }
+        /// <summary>Destroys a GameObject (the only kind the game destroys) at the end of the frame.</summary>
+        public static void Destroy(Object obj) { Runtime.Destroy((GameObject)obj, false); }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Runtime.Instantiate(original, position, rotation);
-        }
+        public static void DestroyImmediate(Object obj) { Runtime.Destroy((GameObject)obj, true); }
 
-        /// <summary>Destroys the object at the end of the frame.</summary>
-        public static void Destroy(Object obj) { Runtime.Destroy(obj, false); }
-
-        public static void DestroyImmediate(Object obj) { Runtime.Destroy(obj, true); }
-
-        /// <summary>Keeps a GameObject (or a component's GameObject) across scene loads.</summary>
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.kept = true;
-        }
+        /// <summary>Keeps a GameObject across scene loads.</summary>
+        public static void DontDestroyOnLoad(Object target) { ((GameObject)target).kept = true; }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public Vector3 origin { get { return m_origin; } }
         public Vector3 direction { get { return m_direction; } }
-        public Vector3 GetPoint(float distance) { return m_origin + m_direction * distance; }
 
         static Vector3 Normalize(Vector3 v)
         {
@@ -21,7 +20,6 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point;
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
@@ -35,7 +33,6 @@ namespace UnityEngine
             hitInfo = new RaycastHit();
             bool any = false;
             foreach (GameObject go in Runtime.Scene())
-                if (go.layer != 2) // "Ignore Raycast"
                 foreach (Collider c in go.GetComponents<Collider>())
                     if (c.enabled && c.Raycast(ray, out RaycastHit h, distance) && (!any || h.distance < hitInfo.distance))
                     {
@@ -74,7 +71,6 @@ namespace UnityEngine
             }
             if (t0 <= 0) return false; // a ray starting inside the box does not hit it
             hitInfo.distance = t0;
-            hitInfo.point = ray.GetPoint(t0);
             hitInfo.collider = this;
             return true;
         }

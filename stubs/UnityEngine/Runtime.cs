@@ -1,5 +1,5 @@
 // Stand-in for the engine's player loop (internal, no Unity API): the object registry, script
-// lifecycle (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), coroutines,
+// lifecycle (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable), coroutines,
 // Instantiate, Destroy, SendMessage, mouse events on colliders and scene loading.
 using System;
 using System.Collections;
@@ -14,7 +14,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<MonoBehaviour> awakeQueue = new List<MonoBehaviour>();
-        static readonly List<Object> destroyQueue = new List<Object>();
+        static readonly List<GameObject> destroyQueue = new List<GameObject>();
         static readonly List<KeyValuePair<string, AsyncOperation>> asyncLoads = new List<KeyValuePair<string, AsyncOperation>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static bool building;
@@ -40,7 +40,6 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); awakeQueue.Clear(); destroyQueue.Clear(); asyncLoads.Clear();
             time = realTime = levelStart = 0; frame = 0; loadedLevel = ""; pendingLevel = null; mouseTarget = null;
             building = false;
-            Time.timeScale = 1;
             Input.Reset();
         }
 
@@ -56,32 +55,27 @@ namespace UnityEngine
         {
             if (methods.TryGetValue((t, name), out MethodInfo m)) return m;
             for (Type k = t; m == null && k != null && k != typeof(MonoBehaviour); k = k.BaseType)
-                foreach (MethodInfo c in k.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (c.Name == name && c.GetParameters().Length <= 1 && (m == null || c.GetParameters().Length == 0)) m = c;
+                m = k.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
             return methods[(t, name)] = m;
         }
 
         internal static bool Has(object target, string name) { return Method(target.GetType(), name) != null; }
 
-        /// <summary>Calls target.name() or target.name(value), logging what it throws.</summary>
-        internal static object Call(object target, string name, object value = null)
+        /// <summary>Calls target.name(), logging what it throws.</summary>
+        internal static object Call(object target, string name)
         {
             MethodInfo m = Method(target.GetType(), name);
             if (m == null) return null;
-            try
-            {
-                ParameterInfo[] ps = m.GetParameters();
-                return m.Invoke(target, ps.Length == 0 ? null : new object[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) });
-            }
+            try { return m.Invoke(target, null); }
             catch (Exception e) { LogException(e); return null; }
         }
 
         /// <summary>SendMessage: calls the method on every script of the object; false when none has it.</summary>
-        internal static bool Send(GameObject go, string name, object value)
+        internal static bool Send(GameObject go, string name)
         {
             bool found = false;
             foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour && c.Alive && Has(c, name)) { found = true; Call(c, name, value); }
+                if (c is MonoBehaviour && c.Alive && Has(c, name)) { found = true; Call(c, name); }
             return found;
         }
 
@@ -89,14 +83,8 @@ namespace UnityEngine
 
         internal static Component AddComponent(GameObject go, Type type)
         {
-            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type == typeof(Transform))
-            {
-                Error("AddComponent of " + type.Name + " is not possible");
-                return null;
-            }
-            foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (FieldInfo f in a.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (f.GetValue(a) is Type need && go.GetComponent(need) == null) AddComponent(go, need);
+            foreach (RequireComponent a in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (go.GetComponent(a.type) == null) AddComponent(go, a.type);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.go = go;
             go.components.Add(c);
@@ -162,7 +150,7 @@ namespace UnityEngine
                     if (!value)
                     {
                         OnDisable(mb);
-                        StopCoroutines(mb, c => true);
+                        StopCoroutines(mb);
                     }
                     else if (!building || !awakeQueue.Contains(mb))
                     {
@@ -227,7 +215,7 @@ namespace UnityEngine
             frame++;
             double dt = 1.0 / 30;
             realTime += dt;
-            time += dt * Time.timeScale;
+            time += dt;
             Input.BeginFrame();
             Host.GuiButtons.Clear();
             MouseEvents();
@@ -241,7 +229,7 @@ namespace UnityEngine
                     if (!mb.started && Runs(mb))
                     {
                         more = mb.started = true;
-                        if (Call(mb, "Start") is IEnumerator e) StartCoroutine(mb, e, null);
+                        if (Call(mb, "Start") is IEnumerator e) StartCoroutine(mb, e);
                     }
             }
             Phase("Update", live);
@@ -251,7 +239,7 @@ namespace UnityEngine
             ResumeCoroutines(true);
             while (destroyQueue.Count > 0)
             {
-                Object o = destroyQueue[0];
+                GameObject o = destroyQueue[0];
                 destroyQueue.RemoveAt(0);
                 DestroyNow(o);
             }
@@ -274,7 +262,7 @@ namespace UnityEngine
 
         internal static void LoadAsync(string name, AsyncOperation op) { asyncLoads.Add(new KeyValuePair<string, AsyncOperation>(name, op)); }
 
-        /// <summary>OnMouseDown on the collider under the mouse when the button goes down, OnMouseUp and OnMouseUpAsButton when it goes up.</summary>
+        /// <summary>OnMouseDown on the collider under the mouse when the button goes down, OnMouseUpAsButton when it goes up on it.</summary>
         static void MouseEvents()
         {
             if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButtonUp(0)) return;
@@ -284,27 +272,25 @@ namespace UnityEngine
             if (Input.GetMouseButtonDown(0))
             {
                 mouseTarget = hit;
-                if (hit != null) Send(hit.gameObject, "OnMouseDown", null);
+                if (hit != null) Send(hit.gameObject, "OnMouseDown");
             }
             else if (mouseTarget != null)
             {
-                GameObject go = mouseTarget.gameObject;
-                Send(go, "OnMouseUp", null);
-                if (hit == mouseTarget) Send(go, "OnMouseUpAsButton", null);
+                if (hit == mouseTarget) Send(mouseTarget.gameObject, "OnMouseUpAsButton");
                 mouseTarget = null;
             }
         }
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.Alive || !owner.go.activeInHierarchy)
             {
                 Error("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, routine = routine, method = method };
+            Coroutine c = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(c);
             Step(c);
             return c;
@@ -317,26 +303,16 @@ namespace UnityEngine
             try { more = c.routine.MoveNext(); }
             catch (Exception e) { LogException(e); more = false; }
             if (c.done) return;
-            if (!more) { Finish(c); return; }
-            object y = c.routine.Current;
+            if (!more) { c.done = true; coroutines.Remove(c); return; }
             c.frame = frame;
-            c.wait = y;
-            if (y is WaitForSeconds w) c.wake = time + w.seconds - 1e-6;
-            else if (y is IEnumerator inner) c.wait = StartCoroutine(c.owner, inner, null);
-            if (c.wait is Coroutine sub && !sub.done) sub.waiters.Add(c);
+            c.wait = c.routine.Current;
+            if (c.wait is WaitForSeconds w) c.wake = time + w.seconds - 1e-6;
         }
 
-        static void Finish(Coroutine c)
-        {
-            c.done = true;
-            coroutines.Remove(c);
-            foreach (Coroutine w in c.waiters) if (w.wait == c) Step(w);
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.ToArray())
-                if (c.owner == (object)owner && which(c)) { c.done = true; coroutines.Remove(c); }
+                if (c.owner == (object)owner) { c.done = true; coroutines.Remove(c); }
         }
 
         static void ResumeCoroutines(bool endOfFrame)
@@ -350,8 +326,6 @@ namespace UnityEngine
                 if (endOfFrame) ready = y is WaitForEndOfFrame;
                 else if (y is WaitForEndOfFrame) ready = false;
                 else if (y is WaitForSeconds) ready = c.frame < frame && time >= c.wake;
-                else if (y is Coroutine sub) ready = sub.done && c.frame < frame;
-                else if (y is AsyncOperation op) ready = op.isDone;
                 else ready = c.frame < frame;
                 if (ready) Step(c);
             }
@@ -359,16 +333,9 @@ namespace UnityEngine
 
         // ---- instantiate and destroy ----
 
-        internal static Object Instantiate(Object original, Vector3? position, Quaternion rotation)
+        internal static GameObject Instantiate(GameObject src)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            if (!(original is GameObject) && !(original is Component))
-            {
-                Object copy = (Object)CloneShallow(original);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
-            GameObject src = original as GameObject ?? ((Component)original).gameObject;
+            if (src == null) throw new ArgumentException("The Object you want to instantiate is null.");
             Dictionary<object, object> map = new Dictionary<object, object>();
             List<GameObject> tree = Tree(src);
             bool wasBuilding = building;
@@ -389,7 +356,7 @@ namespace UnityEngine
                     GameObject clone = (GameObject)map[g];
                     Transform t = g.transform, ct = clone.transform;
                     if (g != src) ct.SetParent((Transform)map[t.parent], false);
-                    ct.localPosition = t.localPosition; ct.localScale = t.localScale; ct.localRotation = t.localRotation;
+                    ct.localPosition = t.localPosition; ct.localScale = t.localScale; ct.eulerAngles = t.eulerAngles;
                     foreach (Component c in g.components)
                         if (!(c is Transform) && !c.destroyed) CopyFields(c, map[c], map);
                 }
@@ -397,15 +364,14 @@ namespace UnityEngine
             finally { building = wasBuilding; }
             GameObject root = (GameObject)map[src];
             root.name = src.name + "(Clone)";
-            root.transform.position = position ?? src.transform.position;
-            if (position.HasValue) root.transform.rotation = rotation;
+            root.transform.position = src.transform.position;
             foreach (GameObject g in tree)
                 foreach (MonoBehaviour mb in Scripts((GameObject)map[g]))
                 {
                     if (building) awakeQueue.Add(mb);
                     else if (mb.Alive && mb.go.activeInHierarchy) Awake(mb);
                 }
-            return original is GameObject ? root : (Object)map[original];
+            return root;
         }
 
         static Component AddClone(GameObject clone, Component c)
@@ -417,11 +383,10 @@ namespace UnityEngine
         }
 
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-        static object CloneShallow(object o) { return memberwiseClone.Invoke(o, null); }
 
         static object CopyAsset(object o)
         {
-            object copy = CloneShallow(o);
+            object copy = memberwiseClone.Invoke(o, null);
             foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (f.GetValue(o) is IDictionary d) f.SetValue(copy, Activator.CreateInstance(f.FieldType, d));
             return copy;
@@ -436,7 +401,7 @@ namespace UnityEngine
                     if (t == typeof(MonoBehaviour) || (t == typeof(Behaviour) && f.FieldType != typeof(bool))) continue;
                     object v = f.GetValue(from);
                     // a plain object made by a field initializer stays the clone's own
-                    if (v != null && !v.GetType().IsValueType && !(v is Object || v is string || v is IList) && f.GetValue(to) != null) continue;
+                    if (v != null && !v.GetType().IsValueType && !(v is Object || v is string || v is Array) && f.GetValue(to) != null) continue;
                     // a renderer's material is its own in each clone (as renderer.material is in the engine)
                     f.SetValue(to, from is Renderer && v is Material ? CopyAsset(v) : Remap(v, map));
                 }
@@ -453,47 +418,26 @@ namespace UnityEngine
                     for (int i = 0; i < a.Length; i++) copy.SetValue(Remap(a.GetValue(i), map), i);
                 return copy;
             }
-            if (v is IList list && v.GetType().IsGenericType && !(v is Array))
-            {
-                IList copy = (IList)Activator.CreateInstance(v.GetType());
-                foreach (object item in list) copy.Add(Remap(item, map));
-                return copy;
-            }
             return v;
         }
 
-        internal static void Destroy(Object obj, bool immediate)
+        internal static void Destroy(GameObject go, bool immediate)
         {
-            if (obj == null) return;
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null && go.prefab)
+            if (go == null) return;
+            if (go.prefab)
             {
                 Error("Destroying assets is not permitted to avoid data loss.");
                 return;
             }
-            if (obj is Transform)
-            {
-                Error("Can't destroy Transform component of '" + obj.name + "'.");
-                return;
-            }
-            if (immediate) DestroyNow(obj);
-            else if (!destroyQueue.Contains(obj)) destroyQueue.Add(obj);
+            if (immediate) DestroyNow(go);
+            else if (!destroyQueue.Contains(go)) destroyQueue.Add(go);
         }
 
-        static void DestroyNow(Object obj)
+        static void DestroyNow(GameObject go)
         {
-            if (obj.destroyed) return;
-            if (obj is Component comp)
-            {
-                if (comp is MonoBehaviour mb) { OnDisable(mb); StopCoroutines(mb, c => true); if (mb.awoken) Call(mb, "OnDestroy"); }
-                comp.destroyed = true;
-                comp.go?.components.Remove(comp);
-                return;
-            }
-            if (!(obj is GameObject go)) { obj.destroyed = true; return; }
+            if (go.destroyed) return;
             List<GameObject> tree = Tree(go);
-            foreach (GameObject g in tree) foreach (MonoBehaviour mb in Scripts(g)) { OnDisable(mb); StopCoroutines(mb, c => true); }
-            foreach (GameObject g in tree) foreach (MonoBehaviour mb in Scripts(g)) if (mb.awoken) Call(mb, "OnDestroy");
+            foreach (GameObject g in tree) foreach (MonoBehaviour mb in Scripts(g)) { OnDisable(mb); StopCoroutines(mb); }
             go.transform.SetParent(null, false);
             foreach (GameObject g in tree)
             {

@@ -11,7 +11,8 @@ namespace UnityEngine
         Transform m_parent;
         public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);
-        public Quaternion localRotation = Quaternion.identity;
+        /// <summary>The rotation, kept as set.</summary>
+        public Vector3 eulerAngles;
 
         internal Transform() { }
 
@@ -26,9 +27,6 @@ namespace UnityEngine
         }
 
         public Vector3 lossyScale { get { return m_parent == null ? localScale : Mul(m_parent.lossyScale, localScale); } }
-
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-        public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         /// <summary>Setting the parent keeps the world position and scale.</summary>
         public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
