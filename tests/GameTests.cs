@@ -5,7 +5,7 @@ using Xunit;
 
 public class GameTests : System.IDisposable
 {
-    public void Dispose() { Play.Unhook(); }
+    public void Dispose() { PlayerDriver.Unhook(); }
 
     static Game G { get { return Camera.main.GetComponent<Game>(); } }
     static Hero H { get { return G.hero.GetComponent<Hero>(); } }

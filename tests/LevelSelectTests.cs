@@ -16,21 +16,10 @@ static class Play
         MainMenu.lang = "en";
         MainMenu.menu_state = 0;
         typeof(FindBugs).GetField("counter", Hidden).SetValue(null, 0);
-        Unhook();
         return PlayerDriver.Menu(null, args);
     }
 
     const System.Reflection.BindingFlags Hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-
-    /// <summary>
-    /// Drops the score callbacks that scenes of an earlier session left registered (a new process
-    /// starts without them; one called after its scene is gone throws through the native SDK).
-    /// </summary>
-    public static void Unhook()
-    {
-        foreach (string f in new[] { "submit_scores_result_", "get_scores_result_" })
-            typeof(TalriNix.SDK.ProfileManager).GetField(f, Hidden).SetValue(null, null);
-    }
 
     /// <summary>The same, then level select.</summary>
     public static Session Select(int done, params string[] args)

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 
 static class PlayerDriver
@@ -30,9 +31,20 @@ static class PlayerDriver
     /// <summary>Starts with --data dir (a new folder by default) and waits past the logo to the menu.</summary>
     public static Session Menu(string dir = null, params string[] args)
     {
+        Unhook();
         Session s = new Session(new[] { "--data", dir ?? Dir() }.Concat(args).ToArray());
         s.Run("wait 6.5");
         return s;
+    }
+
+    /// <summary>
+    /// Drops the score callbacks that scenes of an earlier session left registered (a new process
+    /// starts without them; one called after its scene is gone throws through the native SDK).
+    /// </summary>
+    public static void Unhook()
+    {
+        foreach (string f in new[] { "submit_scores_result_", "get_scores_result_" })
+            typeof(TalriNix.SDK.ProfileManager).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     /// <summary>The line `screen` prints for that object, or null when no camera shows it.</summary>

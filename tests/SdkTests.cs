@@ -16,6 +16,7 @@ public class SdkTests : IDisposable
 
     public SdkTests()
     {
+        PlayerDriver.Unhook();
         Core.initialize(800, 480, "ru,de,fr,it,pl,pt,sp,en", false, 40, 1, 232);
         int i = Natives.profileGetActiveProfileIndex(0);
         active = i < 0 ? null : new IntPtrExR(Natives.profileGetNameByIndex(i)).readString();
