@@ -16,9 +16,9 @@ public static class GameScene
         Transform over = SceneKit.Make("gameOverPanel", 0, 2000).transform;
         Transform help = SceneKit.Plain("containerHelp", 0, -800, null, -8).transform;
         SceneKit.Make("helpBg", 0, -800, help, -8.2f);
-        GameObject helpMenu = SelectLevelScene.Art("panelHelpMenu", 0, -800, help, -8.1f);
-        SelectLevelScene.Art("en_help", 0, -700, help, -8.1f).tag = "en";
-        SelectLevelScene.Art("ru_help", 0, -700, help, -8.1f).tag = "ru";
+        GameObject helpMenu = SceneKit.Art("panelHelpMenu", 0, -800, help, -8.1f);
+        SceneKit.Art("en_help", 0, -700, help, -8.1f).tag = "en";
+        SceneKit.Art("ru_help", 0, -700, help, -8.1f).tag = "ru";
         GameObject btSinc = SceneKit.Make("btSinc", 400, 2150, win, -1);
         Transform records = Hidden("recordsPanel", 0, 0, null, -8.6f).transform;
         GameObject btClose = SceneKit.Make("btClose", 300, 250, records, -9);
@@ -26,7 +26,7 @@ public static class GameScene
         loader.AddComponent<time>();
 
         // Prefabs: floor cell, hero, the three enemy kinds, combo text.
-        GameObject cell = Prefab(SelectLevelScene.Art("cell", 0, 0, null, 0));
+        GameObject cell = Prefab(SceneKit.Art("cell", 0, 0, null, 0));
         GameObject hero = SceneKit.Plain("hero", 0, 0);
         Hero h = hero.AddComponent<Hero>();
         hero.AddComponent<score>();
@@ -35,7 +35,7 @@ public static class GameScene
         h.animations = new Transform[21];
         for (int i = 0; i < 21; i++)
         {
-            GameObject a = SelectLevelScene.Art("heroAnim" + i, 0, 0, hero.transform, 0);
+            GameObject a = SceneKit.Art("heroAnim" + i, 0, 0, hero.transform, 0);
             a.renderer.enabled = i == 0;
             AnimSprite s = a.AddComponent<AnimSprite>();
             s.frames = new Texture2D[6];
@@ -54,12 +54,12 @@ public static class GameScene
             "recTextOverAll", "recTextTitle", "recTextWeek" }) SceneKit.Label(l);
 
         GameObject shkala = SceneKit.Make("shkala", 560, -100, null, -1);
-        shkala.AddComponent<kolba>().kolbaa = SelectLevelScene.Art("kolbaa", 560, -100, null, -1.5f);
+        shkala.AddComponent<kolba>().kolbaa = SceneKit.Art("kolbaa", 560, -100, null, -1.5f);
 
         SceneKit.Fill(cam.gameObject.AddComponent<Game>(), "hero", null, "musicSource", null,
             "cellInstance", cell, "heroInstanse", hero, "comboInstance", combo,
             "enemy1Instance", Enemy(1, 5000), "enemy2Instance", Enemy(2, 10000), "enemy3Instance", Enemy(3, 7000),
-            "bg", SelectLevelScene.Art("bg", 0, 0, null, 5).transform,
+            "bg", SceneKit.Art("bg", 0, 0, null, 5).transform,
             "mainContainer", SceneKit.Plain("mainContainer", 0, 0).transform,
             "svitokContainer", SceneKit.Plain("svitokContainer", 0, 0).transform,
             "fieldContainer", SceneKit.Plain("fieldContainer", 0, 0).transform,
@@ -78,7 +78,7 @@ public static class GameScene
             "btNext", SceneKit.Make("btNext", 250, 1800, win, -1),
             "btMenuW", SceneKit.Make("btMenuW", -250, 1800, win, -1),
             "btRestartW", SceneKit.Make("btRestartW", 0, 1800, win, -1),
-            "winText", SelectLevelScene.Art("winText", 0, 2250, win, -0.5f),
+            "winText", SceneKit.Art("winText", 0, 2250, win, -0.5f),
             "gameOverPanel", over.gameObject,
             "btRestart", SceneKit.Make("btRestart", -150, 1800, over, -1),
             "btMenu", SceneKit.Make("btMenu", 150, 1800, over, -1));
@@ -102,7 +102,7 @@ public static class GameScene
         TextAsset atlas = (TextAsset)Resources.Load("enemy_atlas", typeof(TextAsset));
         for (int i = 0; i < 5; i++)
         {
-            GameObject a = SelectLevelScene.Art("enemy" + type + "Anim" + i, 0, 0, go.transform, -0.1f);
+            GameObject a = SceneKit.Art("enemy" + type + "Anim" + i, 0, 0, go.transform, -0.1f);
             a.renderer.enabled = i == 0;
             a.AddComponent<SpriteAnimation>().dataXML = atlas;
             en.animations[i] = a.transform;

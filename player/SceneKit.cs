@@ -17,9 +17,16 @@ public static class SceneKit
     /// <summary>A named object with a renderer (a blank texture of its name) and a 40x40 BoxCollider.</summary>
     public static GameObject Make(string name, float x, float y, Transform parent = null, float z = 0)
     {
+        GameObject go = Art(name, x, y, parent, z);
+        go.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
+        return go;
+    }
+
+    /// <summary>A named object with a renderer (a blank texture of its name) and no collider.</summary>
+    public static GameObject Art(string name, float x, float y, Transform parent, float z)
+    {
         GameObject go = Plain(name, x, y, parent, z);
         go.AddComponent<MeshRenderer>().material.mainTexture = Tex(name);
-        go.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
         return go;
     }
 

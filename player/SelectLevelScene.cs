@@ -16,20 +16,20 @@ public static class SelectLevelScene
         Transform container = SceneKit.Plain("container", 0, 0).transform;
         Transform[] maps = new Transform[3];
         for (int p = 0; p < 3; p++)
-            maps[p] = Art("map" + (p + 1), p * 1300, 0, container, 1).transform;
+            maps[p] = SceneKit.Art("map" + (p + 1), p * 1300, 0, container, 1).transform;
         for (int i = 1; i <= 20; i++)
         {
             int k = (i - 1) % 10;
             float x = (i - 1) / 10 * 1300 - 500 + k % 5 * 250, y = k < 5 ? 120 : -130;
             GameObject bt = SceneKit.Make("btLevel" + i, x, y, container, -1);
-            Art("num" + i, x, y, bt.transform, -1.5f);
-            Art("btLevelLock" + i, x, y, container, -2);
+            SceneKit.Art("num" + i, x, y, bt.transform, -1.5f);
+            SceneKit.Art("btLevelLock" + i, x, y, container, -2);
         }
         GameObject btEmpty = SceneKit.Make("btEmpty", 0, 0, container, -3);
-        Art("btEmptyIcon", 0, 0, btEmpty.transform, -3.5f);
+        SceneKit.Art("btEmptyIcon", 0, 0, btEmpty.transform, -3.5f);
         GameObject zamok = SceneKit.Make("zamok", 2600, 0, container, -1);
         zamok.tag = "zamki";
-        GameObject karta = Art("zamkiLock3Karta", 2600, -200, container, -1);
+        GameObject karta = SceneKit.Art("zamkiLock3Karta", 2600, -200, container, -1);
         karta.tag = "zamki";
 
         // The rating panels start off screen; their buttons are children.
@@ -40,7 +40,7 @@ public static class SelectLevelScene
         SceneKit.Make("btOk2", -150, 1850, after20, -6);
         SceneKit.Make("btClose2", 150, 1850, after20, -6);
 
-        GameObject clouds = Art("clouds", 0, 250, null, 0.5f);
+        GameObject clouds = SceneKit.Art("clouds", 0, 250, null, 0.5f);
         clouds.AddComponent<Cloud>();
         foreach (string l in new[] { "End", "Rate", "record", "num_records" }) SceneKit.Label(l);
 
@@ -51,13 +51,5 @@ public static class SelectLevelScene
             "btMenu", SceneKit.Make("btMenu", -600, 330, null, -3),
             "btBack", SceneKit.Make("btBack", -600, -300, null, -3),
             "btNext", SceneKit.Make("btNext", 600, -300, null, -3), "musicSource", null);
-    }
-
-    /// <summary>A named object with a renderer (a blank texture of its name) and no collider.</summary>
-    public static GameObject Art(string name, float x, float y, Transform parent, float z)
-    {
-        GameObject go = SceneKit.Plain(name, x, y, parent, z);
-        go.AddComponent<MeshRenderer>().material.mainTexture = SceneKit.Tex(name);
-        return go;
     }
 }
