@@ -66,12 +66,12 @@ public class SyncRecord : MonoBehaviour {
 				
 				if(hit.transform == btnSync.transform) {
 					loader.SetActive(true);
-					// An error code of 0 means an earlier request succeeded, so the callbacks are
-					// registered again in case close removed them.
-					if(a == 0) {
-						ProfileManager.registerSubmitScoresCallback(onSubmitScores);
-						ProfileManager.registerGetScoresCallback(onGetScores);
-					}
+					// Close may have removed the callbacks after a success or a failure, so they are
+					// taken off and registered again: once, either way.
+					ProfileManager.unRegisterSubmitScoresCallback(onSubmitScores);
+					ProfileManager.unRegisterGetScoresCallback(onGetScores);
+					ProfileManager.registerSubmitScoresCallback(onSubmitScores);
+					ProfileManager.registerGetScoresCallback(onGetScores);
 					showTableRecords.gameObject.SetActive(true);
 					winGamePanel.SetActive(false);
 					textPanel.SetActive(false);
@@ -110,7 +110,7 @@ public class SyncRecord : MonoBehaviour {
 		}
 	}
 	void onSubmitScores(int error_code, int global_pos, int mounth_pos, int week_pos) {
-		// Every result stores its error code, which drives the 1007 check and unRegistr.
+		// Every result stores its error code, which drives the 1007 check.
 		a = error_code;
 		Debug.Log("ERROR CODE - " + a.ToString());
 		if(error_code == 0) {
@@ -165,13 +165,11 @@ public class SyncRecord : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Keeps the callbacks while the last result succeeded.
+	/// Removes the callbacks when the scene is left, so no result reaches this panel once it is gone.
 	/// </summary>
 	public void unRegistr() {
-		if(a != 0) {
 		ProfileManager.unRegisterSubmitScoresCallback(onSubmitScores);
 		ProfileManager.unRegisterGetScoresCallback(onGetScores);
-		}
 	}
 	
 	public int getA() {

@@ -36,7 +36,7 @@ public class Utilites
 		}
 		else
 		{
-			return Random.Range(from, to + 1.0f);
+			return Random.Range(from, to);
 		}
 	}
 

@@ -293,6 +293,7 @@ public class ComponentTests
     public void UtilitesReachUpperBoundAndWalkTheHierarchy()
     {
         Assert.Equal(new[] { 2, 3, 4 }, Enumerable.Range(0, 300).Select(i => Utilites.randomInt(2, 4)).Distinct().OrderBy(v => v));
+        Assert.All(Enumerable.Range(0, 300).Select(i => Utilites.randomNumber(1f, 2f)), v => Assert.InRange(v, 1f, 2f));
         GameObject root = SceneKit.Make("root", 0, 0);
         GameObject child = SceneKit.Make("child", 0, 0, root.transform);
         Utilites.hideObj(root.transform);

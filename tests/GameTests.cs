@@ -188,6 +188,18 @@ public class GameTests : System.IDisposable
         Assert.Contains("30000\\n", PlayerDriver.Line(s, "numRecord"));
         s.Run("tap btClose");
         Assert.True(!sr.recordsPanel.activeSelf && sr.winGamePanel.activeSelf);
+        // Closed after a failed request (no profile), sync still gets its answer.
+        s.Run("tap btSinc");
+        s.Run("wait 0.2");
+        TalriNix.SDK.Natives.profileDeleteActiveProfile();
+        s.Run("tap showTableRecords");
+        s.Run("wait 0.2");
+        Assert.Equal(1007, sr.a);
+        s.Run("tap btClose");
+        TalriNix.SDK.ProfileManager.createProfile("DiabloGeek");
+        s.Run("tap btSinc");
+        s.Run("wait 0.2");
+        Assert.True(sr.recordsPanel.activeSelf && !sr.loader.activeSelf);
     }
 
     [Fact]

@@ -118,6 +118,14 @@ public class SdkTests : IDisposable
         Assert.Equal(data, fromServer);
         ProfileManager.activateProfile(ProfileManager.getProfileIndexByName(name));
         Assert.Equal(data, loaded);
+        // A string is written as its length, its bytes and a zero.
+        IntPtrExW w = new IntPtrExW();
+        w.allocate(16);
+        w.writeString("abc");
+        IntPtrExR r = new IntPtrExR(w.ptr());
+        Assert.Equal(new byte[] { 97, 98, 99 }, r.readInt8Array());
+        Assert.Equal(0, r.readInt8());
+        w.release();
     }
 
     [DllImport("libc")] static extern int dup(int fd);

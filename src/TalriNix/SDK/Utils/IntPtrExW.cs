@@ -41,14 +41,14 @@ namespace TalriNix.SDK.Utils
 		}
 		
 		/// <summary>
-		/// mem_release_ is not set here, so release frees this string only if the struct's flag is
-		/// already true.
+		/// The string is allocated here, so release frees it.
 		/// </summary>
 		public void allocateString(string str)
 		{
 			ptr_ = IntPtr.Zero;
 			
 			ptr_ = Marshal.StringToHGlobalAnsi(str);
+			mem_release_ = true;
 			
 			if(ptr_ == IntPtr.Zero)
 			{
@@ -108,7 +108,6 @@ namespace TalriNix.SDK.Utils
 		{
 			byte[] bytes = System.Text.Encoding.Default.GetBytes(str);
 			
-			writeInt32(bytes.Length);
 			writeInt8Array(bytes);
 			writeInt8((byte)0);
 		}
