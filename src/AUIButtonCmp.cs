@@ -168,11 +168,15 @@ public class AUIButtonCmp : MonoBehaviour
             }
         } else
         {
-            // Leaving while pressed restores the texture but keeps btn_pressed_, so a later
-            // release back over the button still fires.
+            // Leaving while pressed restores the texture but keeps btn_pressed_ until the release, so
+            // a release back over the button still fires and one outside ends the press.
             if (btn_pressed_)
             {
                 cancelButton();
+                if (Input.GetMouseButtonUp(0))
+                {
+                    btn_pressed_ = false;
+                }
             }
         }
     }

@@ -443,7 +443,7 @@ public class Game : MonoBehaviour
     /// </summary>
     void OnApplicationPause(bool pause)
     {
-        timeComboCounter = 0;
+        timeComboCounter = TIME_TO_COMBO + 1;
     }
 
     void OnApplicationResume(bool pause)

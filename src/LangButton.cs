@@ -105,6 +105,7 @@ public class LangButton : MonoBehaviour
 			if (mouseState == 0)
 			{
 				isMouseOver = true;
+				mouseState = 1;
 			}
 		}
 		

@@ -221,6 +221,7 @@ public class MainMenu : MonoBehaviour
             }
             else if (menu_state == 1)
             {
+                bannerSDK.SetActive(true);
                 menu_state = 0;
                 GameObject.Find("credits").GetComponent<CreditsPanel>().hide();
             }

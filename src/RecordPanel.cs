@@ -29,7 +29,7 @@ public class RecordPanel : MonoBehaviour {
 		str1 = string.Empty;
 		camera = Camera.mainCamera;
 		ui.initRec();
-		// Callbacks stay registered until the close button or unRegister removes them.
+		// Callbacks stay registered until the close button, Escape or unRegister removes them.
 		ProfileManager.registerSubmitScoresCallback(onSubmitScoresResult);
 		ProfileManager.registerGetScoresCallback(onGetScoresResult);
 	}
@@ -56,6 +56,9 @@ public class RecordPanel : MonoBehaviour {
 			textRecord.gameObject.SetActive(false);
 			numRecord.gameObject.SetActive(false);
 			
+			ProfileManager.unRegisterSubmitScoresCallback(onSubmitScoresResult);
+			ProfileManager.unRegisterGetScoresCallback(onGetScoresResult);
+			bannerSDK.SetActive(true);
 		}
 		
 		if (Input.GetMouseButtonUp(0)) {
@@ -67,8 +70,10 @@ public class RecordPanel : MonoBehaviour {
 				if(hit.transform == showTableRecords.transform){
 					
 					// An earlier result filled str1, so the callbacks are registered again in case
-					// close removed them.
+					// close removed them; taken off first, they stay registered once.
 					if(str1 != string.Empty){
+						ProfileManager.unRegisterSubmitScoresCallback(onSubmitScoresResult);
+						ProfileManager.unRegisterGetScoresCallback(onGetScoresResult);
 						ProfileManager.registerSubmitScoresCallback(onSubmitScoresResult);
 						ProfileManager.registerGetScoresCallback(onGetScoresResult);
 					}
@@ -125,12 +130,10 @@ public class RecordPanel : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Removes the callbacks only while no table has been loaded.
+	/// Removes the callbacks when the menu is left, so no result reaches this panel once it is gone.
 	/// </summary>
 	public void unRegister() {
-		if(str1 == string.Empty){
 		ProfileManager.unRegisterSubmitScoresCallback(onSubmitScoresResult);
 		ProfileManager.unRegisterGetScoresCallback(onGetScoresResult);
-		}
 	}
 }

@@ -90,7 +90,9 @@ public class SaveLoad
 		{
 			InitPath();
 			initData();
-			BinaryReader loadreader = new BinaryReader(File.Open (file_name,FileMode.Open));
+			// A short or older file throws while reading; using closes it all the same.
+			using (BinaryReader loadreader = new BinaryReader(File.Open (file_name,FileMode.Open)))
+			{
 			 for (int j = 0; j<size_data; j++)
 			 {
 			 	 data_save[j] = loadreader.ReadInt32 ();
@@ -105,6 +107,7 @@ public class SaveLoad
 			temp_sound = loadreader.ReadBoolean();
 			 
 			loadreader.Close ();
+			}
 		}
 		
 	}

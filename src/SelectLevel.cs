@@ -105,7 +105,7 @@ public class SelectLevel : MonoBehaviour
 	}
 	else if (Game.levelIndex > 10) {		
 			// Jumps straight to the second page without animation.
-			float x = -1280.0f;
+			float x = -1300.0f;
 			float y = container.transform.position.y;
 			float z = container.transform.position.z;
 			container.transform.position = new Vector3 (x, y, z);
@@ -113,7 +113,7 @@ public class SelectLevel : MonoBehaviour
 		}
 
 	// This runs after the block above, so a level index over 20 overrides the position with the
-	// third page at -2600.
+	// third page at -2700.
 	if (isAnimNext2) 
 	{
 		StartCoroutine(animateNext2());	
@@ -121,7 +121,7 @@ public class SelectLevel : MonoBehaviour
 	}
 	else if (Game.levelIndex > 20) {			
 			zamkiDestr();
-			float x = -2600.0f;
+			float x = -2700.0f;
 			float y = container.transform.position.y;
 			float z = container.transform.position.z;
 			container.transform.position = new Vector3 (x, y, z);
@@ -450,7 +450,7 @@ public class SelectLevel : MonoBehaviour
     {
 		this.state = 1;
 		float cx = container.transform.position.x;
-        // From -2700 back to -1300 takes 70 steps. From the -2600 set by Start it takes 65.
+        // From -2700 back to -1300 takes 70 steps.
         while(cx<-1300.0f)
         {
 			cx = container.transform.position.x + 20.0f;

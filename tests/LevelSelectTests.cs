@@ -146,7 +146,7 @@ public class LevelSelectTests
         Assert.Equal(2, Play.Count(s, "scene select level"));
         Assert.All(MainMenu.scores, v => Assert.Equal(1, v));
         Assert.True(Play.T("btLevel20").collider.enabled);
-        Assert.Equal(-1280, Play.T("container").position.x);
+        Assert.Equal(-1300, Play.T("container").position.x);
         Play.Gui(s, "Close!");
         s.Run("wait 0.5");
         Assert.All(MainMenu.scores, v => Assert.Equal(0, v));

@@ -14,6 +14,7 @@ namespace UnityEngine
         public void CallStatic(string methodName, params object[] args) { Log(name + "." + methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(name + "." + methodName, args); }
         public T GetStatic<T>(string fieldName) { return Answer<T>(name + "." + fieldName, null); }
+        public void Dispose() { Log(name + " disposed", null); }
 
         public override string ToString() { return name; }
 

@@ -75,6 +75,7 @@ namespace TalriNix.SDK
 			// call, or the DllImport lookup of hcsdkunity can fail.
 			AndroidJavaClass lib_loader = new AndroidJavaClass("com.hcsdk.unity.LibraryLoader");
 			lib_loader.CallStatic("load");
+			lib_loader.Dispose();
 		}
 		
 		

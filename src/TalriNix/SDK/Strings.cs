@@ -33,13 +33,13 @@ namespace TalriNix.SDK
 			try
 			{
 				// The loop ends only by exception: ReadLine returns null at end of file and Split
-				// then throws. A line without ":=" also throws, which silently stops parsing at
-				// that line.
+				// then throws. A line without a key and a text after ":=" is skipped, and so is a
+				// key read before.
 				while (true) 
 				{
 					string line = tr.ReadLine ();
 					string[] split = line.Split (new string[]{":="}, StringSplitOptions.RemoveEmptyEntries);
-					// Add throws on a duplicate key, which likewise stops parsing.
+					if (split.Length < 2 || sdk_strings_.ContainsKey(split[0].Trim())) continue;
 					sdk_strings_.Add(split[0].Trim(), split[1].Trim());
 				}
 			}

@@ -29,6 +29,14 @@ namespace TalriNix.SDK.Components
         }
 
         /// <summary>
+        /// A release anywhere after the press brings the normal texture back.
+        /// </summary>
+        private void OnMouseUp()
+        {
+            renderer.material.mainTexture = normal;
+        }
+
+        /// <summary>
         /// Fires only when the release happens over the same collider that received the press.
         /// </summary>
         private void OnMouseUpAsButton()
