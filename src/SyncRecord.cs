@@ -56,6 +56,9 @@ public class SyncRecord : MonoBehaviour {
 			MainMenu.menu_state = 0;
 			textRecord.gameObject.SetActive(false);
 			numRecord.gameObject.SetActive(false);
+			// As with close, the win panel comes back, or nothing would be left to tap.
+			winGamePanel.SetActive(true);
+			textPanel.SetActive(true);
 		}
 		
 		if (Input.GetMouseButtonUp(0)) {

@@ -200,6 +200,11 @@ public class GameTests : System.IDisposable
         s.Run("tap btSinc");
         s.Run("wait 0.2");
         Assert.True(sr.recordsPanel.activeSelf && !sr.loader.activeSelf);
+        // Escape from the table brings the win panel back, as close does.
+        s.Run("tap showTableRecords");
+        s.Run("wait 0.2");
+        s.Run("key escape");
+        Assert.True(!sr.recordsPanel.activeSelf && sr.winGamePanel.activeSelf);
     }
 
     [Fact]
