@@ -23,7 +23,7 @@ public class LangButton : MonoBehaviour
 	private string[] langs = new string[] {"ru","de","fr","it","pl","pt","sp","en"};
 	private int mouseState;
 	
-	public static int a;
+	public static int langIndex;
 	
 	public event EventHandler onClick;
 
@@ -55,7 +55,7 @@ public class LangButton : MonoBehaviour
 		btnSetColor(Color.white);
 		state++;
 		
-		 a = state % 8;
+		 langIndex = state % 8;
 		
 		SetState(state % 8);
 			
@@ -64,10 +64,10 @@ public class LangButton : MonoBehaviour
 			onClick (this, EventArgs.Empty);
    		}
 		
-		MainMenu.lang = langs[a];
+		MainMenu.lang = langs[langIndex];
 		SaveLoad.BinarySave();
 		IntPtrExW intexw = new IntPtrExW();
-		intexw.allocateString(langs[a]);
+		intexw.allocateString(langs[langIndex]);
 		Natives.stringsActivateLocalizationShortName(intexw.ptr());
 		intexw.release();
 	}

@@ -16,9 +16,9 @@ public class RecordPanel : MonoBehaviour {
 
 	public GameObject bannerSDK;
 	private GuiMainMenu ui = new GuiMainMenu();
-	private string str1 = string.Empty;
-	private string str2 = string.Empty;
-	private string str3 = "DiabloGeek";
+	private string namesText = string.Empty;
+	private string scoresText = string.Empty;
+	private string profileName = "DiabloGeek";
 	public GameObject loader;
 	
 	
@@ -26,7 +26,7 @@ public class RecordPanel : MonoBehaviour {
 	}
 	
 	void Start () {
-		str1 = string.Empty;
+		namesText = string.Empty;
 		camera = Camera.mainCamera;
 		ui.initRec();
 		// Callbacks stay registered until the close button, Escape or unRegister removes them.
@@ -39,10 +39,10 @@ public class RecordPanel : MonoBehaviour {
 		// Runs once, on the first frame after the SDK reports it is initialized, and selects or
 		// creates the fixed profile.
 		if(Core.initialized() && !_init){
-			if (!ProfileManager.profileNameExists(str3)) {
-				ProfileManager.createProfile(str3);
+			if (!ProfileManager.profileNameExists(profileName)) {
+				ProfileManager.createProfile(profileName);
 			} else {
-				ProfileManager.activateProfile(ProfileManager.getProfileIndexByName(str3));
+				ProfileManager.activateProfile(ProfileManager.getProfileIndexByName(profileName));
 			}
 			Natives.serverArticlesInit(0);
 			_init = true;
@@ -69,9 +69,9 @@ public class RecordPanel : MonoBehaviour {
 				
 				if(hit.transform == showTableRecords.transform){
 					
-					// An earlier result filled str1, so the callbacks are registered again in case
+					// An earlier result filled namesText, so the callbacks are registered again in case
 					// close removed them; taken off first, they stay registered once.
-					if(str1 != string.Empty){
+					if(namesText != string.Empty){
 						ProfileManager.unRegisterSubmitScoresCallback(onSubmitScoresResult);
 						ProfileManager.unRegisterGetScoresCallback(onGetScoresResult);
 						ProfileManager.registerSubmitScoresCallback(onSubmitScoresResult);
@@ -105,17 +105,17 @@ public class RecordPanel : MonoBehaviour {
 	}
 	private void onGetScoresResult(int error_code, int[] positions, string[] names, long[] records) {
 		if(error_code == 0){
-			str1 = string.Empty;
-			str2 = string.Empty;
+			namesText = string.Empty;
+			scoresText = string.Empty;
 			for(int i = 0; i < positions.Length; i++){
-				str1 += positions[i].ToString() + ".  " + names[i] + "\n";
-				str2+=records[i].ToString() + "\n";
+				namesText += positions[i].ToString() + ".  " + names[i] + "\n";
+				scoresText+=records[i].ToString() + "\n";
 			}
 			
-			textRecord.text = str1;
-			numRecord.text = str2;
+			textRecord.text = namesText;
+			numRecord.text = scoresText;
 			// The panel opens only when the table text is not empty.
-			if(str1 != string.Empty){
+			if(namesText != string.Empty){
 				ui.initRec();
 				ui.globRecordTitleShow();
 				recordsPanel.SetActive (true);

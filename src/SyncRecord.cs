@@ -14,9 +14,9 @@ public class SyncRecord : MonoBehaviour {
 	public UILabel numRecord;
 	private bool _init = false;
 	private GuiMainMenu ui = new GuiMainMenu();
-	private string str1 = string.Empty;
-	private string str2 = string.Empty;
-	private string str3 = "DiabloGeek";
+	private string namesText = string.Empty;
+	private string scoresText = string.Empty;
+	private string profileName = "DiabloGeek";
 	public GameObject winGamePanel;
 	public GameObject btnSync;
 	public GameObject textPanel;
@@ -27,7 +27,7 @@ public class SyncRecord : MonoBehaviour {
 	/// <summary>
 	/// Holds the last SDK error code; 1 means no request has answered yet.
 	/// </summary>
-	public int a = 1;
+	public int errorCode = 1;
 	public GameObject loader;
 	private bool flag;
 	private bool flag2;
@@ -36,7 +36,7 @@ public class SyncRecord : MonoBehaviour {
 	}
 	
 	void Start () {
-		a = 1;
+		errorCode = 1;
 		 all.text = string.Empty;
 		camera = Camera.mainCamera;
 		ui.initRecords();
@@ -46,7 +46,7 @@ public class SyncRecord : MonoBehaviour {
 	
 	void Update () {
 		// The value 1007 from a callback reopens the win panel and its text.
-		if(a == 1007) {
+		if(errorCode == 1007) {
 			winGamePanel.SetActive(true);
 			textPanel.SetActive(true);
 		}
@@ -114,8 +114,8 @@ public class SyncRecord : MonoBehaviour {
 	}
 	void onSubmitScores(int error_code, int global_pos, int mounth_pos, int week_pos) {
 		// Every result stores its error code, which drives the 1007 check.
-		a = error_code;
-		Debug.Log("ERROR CODE - " + a.ToString());
+		errorCode = error_code;
+		Debug.Log("ERROR CODE - " + errorCode.ToString());
 		if(error_code == 0) {
 			showTableRecords.gameObject.SetActive(true);
 			recordsPanel.SetActive(true);
@@ -138,7 +138,7 @@ public class SyncRecord : MonoBehaviour {
 	}
 	
 	void onGetScores(int error_code, int[] positions, string[] names, long[] records) {
-		a = error_code;
+		errorCode = error_code;
 		if(error_code == 0) {
 			
 			// The rank labels are hidden so the top list takes their place.
@@ -150,14 +150,14 @@ public class SyncRecord : MonoBehaviour {
 			ui.recHide();
 			ui.globRecordTitleShow();
 			MainMenu.menu_state=10;
-			str1 = string.Empty;
-			str2 = string.Empty;
+			namesText = string.Empty;
+			scoresText = string.Empty;
 			for(int i = 0; i < positions.Length; i++) {
-				str1 += positions[i].ToString() + ".  " + names[i] + "\n";
-				str2+=records[i].ToString() + "\n";
+				namesText += positions[i].ToString() + ".  " + names[i] + "\n";
+				scoresText+=records[i].ToString() + "\n";
 			}
-			textRecord.text = str1;
-			numRecord.text = str2;
+			textRecord.text = namesText;
+			numRecord.text = scoresText;
 			textRecord.gameObject.SetActive(true);
 			numRecord.gameObject.SetActive(true);
 			
@@ -175,7 +175,7 @@ public class SyncRecord : MonoBehaviour {
 		ProfileManager.unRegisterGetScoresCallback(onGetScores);
 	}
 	
-	public int getA() {
-		return a;
+	public int getErrorCode() {
+		return errorCode;
 	}
 }

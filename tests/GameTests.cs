@@ -194,7 +194,7 @@ public class GameTests : System.IDisposable
         TalriNix.SDK.Natives.profileDeleteActiveProfile();
         s.Run("tap showTableRecords");
         s.Run("wait 0.2");
-        Assert.Equal(1007, sr.a);
+        Assert.Equal(1007, sr.errorCode);
         s.Run("tap btClose");
         TalriNix.SDK.ProfileManager.createProfile("DiabloGeek");
         s.Run("tap btSinc");
