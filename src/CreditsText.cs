@@ -70,7 +70,7 @@ public class CreditsText : MonoBehaviour
             ruslabelCredits.text += creditsText[i].InnerXml;
         }
 
-        ruslabelCredits.transform.localScale = new Vector3(setTextScale(), setTextScale(), 1);
+        ruslabelCredits.transform.localScale = new Vector3(textScale(), textScale(), 1);
         // The scroll anchor dy starts at the top centre of the screen.
         dy = cameraDrawGui.ScreenToWorldPoint(
             new Vector3(
@@ -92,7 +92,7 @@ public class CreditsText : MonoBehaviour
             englabelCredits.text += creditsText[i].InnerXml;
         }
 
-        englabelCredits.transform.localScale = new Vector3(setTextScale(), setTextScale(), 1);
+        englabelCredits.transform.localScale = new Vector3(textScale(), textScale(), 1);
         dy = cameraDrawGui.ScreenToWorldPoint(
             new Vector3(
                 UnityEngine.Screen.width / 2,
@@ -165,19 +165,19 @@ public class CreditsText : MonoBehaviour
     }
     private float getTextHeight()
     {
-        Vector2 size = ruslabelCredits.font.CalculatePrintedSize(ruslabelCredits.text, true, UIFont.SymbolStyle.None) * setTextScale();
+        Vector2 size = ruslabelCredits.font.CalculatePrintedSize(ruslabelCredits.text, true, UIFont.SymbolStyle.None) * textScale();
         Debug.Log(size.y.ToString());
         if (MainMenu.lang == "en")
         {
-            return (englabelCredits.font.CalculatePrintedSize(englabelCredits.text, true, UIFont.SymbolStyle.None) * setTextScale()).y;
+            return (englabelCredits.font.CalculatePrintedSize(englabelCredits.text, true, UIFont.SymbolStyle.None) * textScale()).y;
         }
-        return (ruslabelCredits.font.CalculatePrintedSize(ruslabelCredits.text, true, UIFont.SymbolStyle.None) * setTextScale()).y;
+        return (ruslabelCredits.font.CalculatePrintedSize(ruslabelCredits.text, true, UIFont.SymbolStyle.None) * textScale()).y;
     }
 
     /// <summary>
     /// Integer division is used, so a width of 1280 gives 42, not 42.67.
     /// </summary>
-    private float setTextScale()
+    private float textScale()
     {
         return (UnityEngine.Screen.width) / 30;
     }

@@ -47,11 +47,11 @@ public class Credits_Panel : MonoBehaviour
 						ui.DrawCredits (Screen.width / 2, dy);
 				}
 				
-				if (dy > ui.textHieght ()) {
-						dy = ui.textHieght ();
+				if (dy > ui.textHeight ()) {
+						dy = ui.textHeight ();
 				}
 		
-				// The lower clamp runs last, so if textHieght() is below Screen.height, dy stays
+				// The lower clamp runs last, so if textHeight() is below Screen.height, dy stays
 				// at Screen.height.
 				if (dy < Screen.height) {
 						dy = Screen.height;

@@ -14,9 +14,9 @@ public class Enemy : MonoBehaviour {
 	public GameObject Hero;
 	public int score;
 	/// <summary>
-	/// This field hides UnityEngine.Time inside this class and only scales the idle fps.
+	/// Scales the idle animation's fps.
 	/// </summary>
-	private float Time = 3.5f;
+	private float idleFpsScale = 3.5f;
 	
 	void Start () {
 		Hero = game.hero;
@@ -27,7 +27,7 @@ public class Enemy : MonoBehaviour {
 		SpriteAnimation anim = animCurrent.GetComponent<SpriteAnimation>();
 		// A random start frame and rate (10.5, 14 or 17.5 fps) keep idle enemies out of step.
 		anim.curFrame = Random.Range(0, anim.totalFrames);
-		anim.fps = Random.Range(3, 6)*Time;
+		anim.fps = Random.Range(3, 6)*idleFpsScale;
 	}
 	
 	public void setAnim(int ind) {

@@ -29,10 +29,10 @@ public class Game : MonoBehaviour
     public bool loop = false;
     public bool start = false;
 
-    int st;
+    int helpState;
     public int frame = 0;
 
-    int fl = 5;
+    int endState = 5;
 
     int state = 0; //0 - игра, 1 - пауза, 2 - win, 3 - game over
 
@@ -149,10 +149,10 @@ public class Game : MonoBehaviour
 
 	void Awake()
 	{
-        Texture texter;
-        if (Screen.width <= 480) texter = Resources.Load("Fon_for_game-LOW", typeof(Texture2D)) as Texture2D;
-        else texter = Resources.Load("Fon_for_game", typeof(Texture2D)) as Texture2D;
-        bg.renderer.material.mainTexture = texter;
+        Texture texBackground;
+        if (Screen.width <= 480) texBackground = Resources.Load("Fon_for_game-LOW", typeof(Texture2D)) as Texture2D;
+        else texBackground = Resources.Load("Fon_for_game", typeof(Texture2D)) as Texture2D;
+        bg.renderer.material.mainTexture = texBackground;
 
     }
 
@@ -240,7 +240,7 @@ public class Game : MonoBehaviour
             panelHelpMenu.renderer.material.mainTexture = FonKart[2];
         }
 
-        if (levelIndex==1 || levelIndex==7 || levelIndex == 14) st = 6;
+        if (levelIndex==1 || levelIndex==7 || levelIndex == 14) helpState = 6;
         
 
 
@@ -255,7 +255,7 @@ public class Game : MonoBehaviour
 			musicSource.volume = 0f;
 		}
 
-        laodGrid();
+        loadGrid();
 
 		btNextFrameHelp.SetActive (false);
 		btBackFrameHelp.SetActive (false);
@@ -263,7 +263,7 @@ public class Game : MonoBehaviour
 	
     
 
-    private void laodGrid()
+    private void loadGrid()
     {
         Levels lvls = new Levels();
         lvlData = lvls.getLevelData(levelIndex);
@@ -455,13 +455,13 @@ public class Game : MonoBehaviour
 		RefreshBanner ();
         if (soundEnabled > 2) soundEnabled = 2;
 
-        // st is set to 6 only on levels 1, 7 and 14, so help opens by itself once loading
+        // helpState is set to 6 only on levels 1, 7 and 14, so help opens by itself once loading
         // finishes; prevState is forced to 0 so closing it returns to play.
-        if (st == 6 && LoadingPanel.instance.flag)
+        if (helpState == 6 && LoadingPanel.instance.flag)
         {
             showHelp();
             prevState = 0;
-            st = state;
+            helpState = state;
         }
 
         if (Input.GetKeyDown(KeyCode.Escape))
@@ -615,7 +615,7 @@ public class Game : MonoBehaviour
                 {
                     musicSource.PlayOneShot(sndClick);
 					hideHelp();
-                    st = state;
+                    helpState = state;
                 }
 
                 if (state == 0 && hit.transform.gameObject.GetComponent<Enemy>() != null)
@@ -673,9 +673,9 @@ public class Game : MonoBehaviour
 			ui.HideNGameScore ();
         }
 
-		// fl becomes 4 in win() or gameOver(), so end scores show only after an end screen has
+		// endState becomes 4 in win() or gameOver(), so end scores show only after an end screen has
 		// been raised.
-		if ((state == 2 || state ==3) && fl ==4 && LoadingPanel.instance.flag)
+		if ((state == 2 || state ==3) && endState ==4 && LoadingPanel.instance.flag)
         {
 			
 			ui.DrawGoScore ();
@@ -843,7 +843,7 @@ public class Game : MonoBehaviour
         }
        
         SaveLoad.BinarySave();
-        fl = 4;
+        endState = 4;
         yield return new WaitForSeconds(3);
 
 		if (MainMenu.soundEnabled) {
@@ -915,7 +915,7 @@ public class Game : MonoBehaviour
         musicSource.PlayOneShot(snd_lose);
 
         gameOverPanel.transform.position = new Vector3(0, 0, -5);
-        fl = 4;
+        endState = 4;
 
         yield return new WaitForSeconds(3);
 		

@@ -56,7 +56,7 @@ public class GuiMainMenu {
 	/// Resets credits to scale 1 before measuring, so any earlier setSize on credits is
 	/// overwritten.
 	/// </summary>
-	public float textHieght() {
+	public float textHeight() {
 		credits.setSize (1);
 		return credits.getTextHeight (1);
 	}

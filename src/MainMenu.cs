@@ -140,9 +140,9 @@ public class MainMenu : MonoBehaviour
 
         if (AudioManager.instance == null)
         {
-            GameObject atemp = GameObject.Instantiate(audioManager) as GameObject;
-            atemp.transform.parent = this.transform.parent;
-            musicSource = atemp.GetComponent<AudioSource>();
+            GameObject audioManagerClone = GameObject.Instantiate(audioManager) as GameObject;
+            audioManagerClone.transform.parent = this.transform.parent;
+            musicSource = audioManagerClone.GetComponent<AudioSource>();
         }
         else
         {
@@ -172,10 +172,10 @@ public class MainMenu : MonoBehaviour
 
 		if (LoadingPanel.instance == null)
 		{
-			GameObject temp2= GameObject.Instantiate(loadingPanel) as GameObject;
-			temp2.transform.parent = this.transform.parent;
-			temp2.transform.position = new Vector3(0,900 ,0);
-			LoadingPanel.instance = temp2.GetComponent<LoadingPanel>();
+			GameObject loadingPanelClone= GameObject.Instantiate(loadingPanel) as GameObject;
+			loadingPanelClone.transform.parent = this.transform.parent;
+			loadingPanelClone.transform.position = new Vector3(0,900 ,0);
+			LoadingPanel.instance = loadingPanelClone.GetComponent<LoadingPanel>();
 		}
 
 		LoadingPanel.instance.HideAds ();
@@ -352,11 +352,11 @@ public class MainMenu : MonoBehaviour
 						// after the SDK reports that it is initialised.
 						if (once)
 						{
-							TalriNix.SDK.Utils.IntPtrExW ab = new TalriNix.SDK.Utils.IntPtrExW();
-							ab.allocateString(lang);
-							Natives.stringsActivateLocalizationShortName(ab.ptr());
+							TalriNix.SDK.Utils.IntPtrExW intexw = new TalriNix.SDK.Utils.IntPtrExW();
+							intexw.allocateString(lang);
+							Natives.stringsActivateLocalizationShortName(intexw.ptr());
 							// Releases the native string buffer after the call.
-							ab.release();
+							intexw.release();
 							once = false;
 						}
 

@@ -143,34 +143,34 @@ public class SelectLevel : MonoBehaviour
 		{
 			// Every btLevel1..btLevel20 and btLevelLock1..btLevelLock20 must exist and be active.
 			// Otherwise Find returns null and the next access throws.
-			GameObject o = GameObject.Find("btLevel" + i);
-			GameObject z = GameObject.Find("btLevelLock" + i);
+			GameObject levelButton = GameObject.Find("btLevel" + i);
+			GameObject levelLock = GameObject.Find("btLevelLock" + i);
 			// scores is zero-based, so level i reads scores[i - 1].
 			if (MainMenu.scores[i-1] == 0)
 			{
-				o.transform.GetChild(0).renderer.enabled = false;
-				o.collider.enabled = false;
+				levelButton.transform.GetChild(0).renderer.enabled = false;
+				levelButton.collider.enabled = false;
 				if (!isFirstClosed)
 				{			
 					levelIndex = i;
 					isFirstClosed = true;
-					z.renderer.enabled=false;
-					Vector3 pos = o.transform.position;
+					levelLock.renderer.enabled=false;
+					Vector3 pos = levelButton.transform.position;
 					btEmpty.transform.position = pos;
 					btEmpty.collider.enabled = true;
 					btEmpty.transform.GetChild(0).renderer.enabled = true;
 				}
 				else
 				{
-					  z.renderer.enabled=true;
+					  levelLock.renderer.enabled=true;
 				}
 			}
 			else
 			{
-				o.transform.GetChild(0).renderer.enabled = true;
-				o.collider.enabled = true;
+				levelButton.transform.GetChild(0).renderer.enabled = true;
+				levelButton.collider.enabled = true;
 				Debug.Log("btLevelLock"+i);
-				z.renderer.enabled = false;
+				levelLock.renderer.enabled = false;
 			}
 		}				
 	}	
@@ -192,13 +192,13 @@ public class SelectLevel : MonoBehaviour
 
         if (Input.touches.Length > 0)
         {
-		// Dragging left gives a positive dy. More than 8 pixels in a frame moves to the next page,
+		// Dragging left gives a positive dx. More than 8 pixels in a frame moves to the next page,
 		// and less than -8 moves to the previous one. state 1 during a slide matches neither
 		// branch, so no second slide starts.
-		float dy=-Input.touches[0].deltaPosition.x;
+		float dx=-Input.touches[0].deltaPosition.x;
             if (Input.touches[0].phase == TouchPhase.Moved&&flag)
             {
-                if (dy > 8)
+                if (dx > 8)
                 {
                     if (state == 0)
                     {
@@ -211,15 +211,15 @@ public class SelectLevel : MonoBehaviour
 					
                 } 
 				
-				else if (dy < -8)
+				else if (dx < -8)
                 {
                     if (state == 2)
                     {
-                        StartCoroutine(animareBack()); 
+                        StartCoroutine(animateBack()); 
 					}
 					else if (state == 3)
 					{
-						StartCoroutine(animareBack2());
+						StartCoroutine(animateBack2());
 					}
                 }
             }
@@ -286,11 +286,11 @@ public class SelectLevel : MonoBehaviour
 					musicSource.PlayOneShot(sndClick);
 					if (state == 2)
 					{
-						StartCoroutine(animareBack());
+						StartCoroutine(animateBack());
 					}
 					else if (state == 3)
 					{
-						StartCoroutine(animareBack2());
+						StartCoroutine(animateBack2());
 					}
 				}
 				
@@ -419,7 +419,7 @@ public class SelectLevel : MonoBehaviour
     }	
 
     //Анимация перехода в прошлые 10 уровней    
-	IEnumerator animareBack()
+	IEnumerator animateBack()
     {
 		this.state = 1;
         // The clouds move with the container but are not clamped.
@@ -446,7 +446,7 @@ public class SelectLevel : MonoBehaviour
         this.state = 0;
     }
 	
-	IEnumerator animareBack2() //animate previos
+	IEnumerator animateBack2() //animate previos
     {
 		this.state = 1;
 		float cx = container.transform.position.x;
