@@ -64,7 +64,7 @@ public class FindBugs : MonoBehaviour
 			//control level
 			if (GUI.Button(new Rect(200f, 50f, 100f, 50f), "Open!"))
 			{
-				for (int i = 0; i < 20; i++)
+				for (int i = 0; i < MainMenu.TOTAL_LEVELS; i++)
 				{
 					// Any non-zero score counts as finished. Level index 19 opens the map on its
 					// second page. The save happens before the reload so the new scene loads it.
@@ -77,7 +77,7 @@ public class FindBugs : MonoBehaviour
 			
 			if (GUI.Button(new Rect(100f, 50f, 100f, 50f), "Close!"))
 			{
-				for (int i = 19; i >= 0; i--)
+				for (int i = MainMenu.TOTAL_LEVELS - 1; i >= 0; i--)
 				{
 					MainMenu.scores[i] = 0;
 				}

@@ -279,8 +279,8 @@ public class Game : MonoBehaviour
 
         // Centres the grid on the container origin; with 9 columns and 5 rows, x starts at
         // -128*9/2+64 = -512 and y at 128*5/2-64 = 256.
-        cellsOffset.x = -CELL_SIZE * cols / 2 + 128/2;
-        cellsOffset.y = CELL_SIZE * rows / 2 - 128/2;
+        cellsOffset.x = -CELL_SIZE * cols / 2 + CELL_SIZE/2;
+        cellsOffset.y = CELL_SIZE * rows / 2 - CELL_SIZE/2;
 
         Vector3 offset = new Vector3();
         offset.x = -85;
@@ -516,7 +516,7 @@ public class Game : MonoBehaviour
                     levelIndex++;
                     // After level 10 and after the last level (20), Next returns to level select
                     // with an animation flag instead of loading the next level.
-                    if (levelIndex>20 || levelIndex == 11 || hit.transform ==btMenu.transform || hit.transform == btMenuP.transform)
+                    if (levelIndex>MainMenu.TOTAL_LEVELS || levelIndex == 11 || hit.transform ==btMenu.transform || hit.transform == btMenuP.transform)
                     {
                         if (hit.transform == btNext.transform)
                         {

@@ -24,8 +24,8 @@ public class Hero : MonoBehaviour {
 		enemyToDie = en;
 		// Cells are 128 units apart and rows grow downward, hence the minus. Going from col 2 to
 		// col 3 adds 128 to x.
-		xToMove = transform.localPosition.x + (colToMove-col)*128;
-		yToMove = transform.localPosition.y - (rowToMove-row)*128;
+		xToMove = transform.localPosition.x + (colToMove-col)*Game.CELL_SIZE;
+		yToMove = transform.localPosition.y - (rowToMove-row)*Game.CELL_SIZE;
 		// Vertical movement wins, so a diagonal step gets an up or down animation and no change
 		// gets 2.
 		if(rowToMove-row > 0) {

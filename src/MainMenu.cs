@@ -272,20 +272,20 @@ public class MainMenu : MonoBehaviour
 					else if (hit.transform == btTwitter.transform)
 					{
 						musicSource.PlayOneShot(sndClick);
-						TalriNix.SDK.Natives.openExternalNetworkURL(2);
+						TalriNix.SDK.Natives.openExternalNetworkURL(ProfileManager.EXTERNAL_NETWORK_TWITTER);
 					}
 					else if (hit.transform == btVK.transform)
 					{
 						
 						musicSource.PlayOneShot(sndClick);
 
-						TalriNix.SDK.Natives.openExternalNetworkURL(0);
+						TalriNix.SDK.Natives.openExternalNetworkURL(ProfileManager.EXTERNAL_NETWORK_VKONTAKTE);
 					}
 					else if (hit.transform == btFacebook.transform)
 					{
 						musicSource.PlayOneShot(sndClick);
 						
-						TalriNix.SDK.Natives.openExternalNetworkURL(1);
+						TalriNix.SDK.Natives.openExternalNetworkURL(ProfileManager.EXTERNAL_NETWORK_FACEBOOK);
 					}
 					else if (hit.transform == btPlay.transform)
 					{

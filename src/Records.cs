@@ -5,7 +5,7 @@ public class Records {
 	
 	public Records() {
 	}
-	public static int[] SumScore = new int[20];
+	public static int[] SumScore = new int[MainMenu.TOTAL_LEVELS];
 	
 	/// <summary>
 	/// Sums slots 0 to 19; an int sum can overflow if the slots hold large values.
@@ -14,7 +14,7 @@ public class Records {
 		
 		var all_num=0;
 		
-		for(int i = 0; i < 20; i++) {
+		for(int i = 0; i < MainMenu.TOTAL_LEVELS; i++) {
 			
 			all_num+= SumScore[i];
 		}

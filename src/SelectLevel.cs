@@ -44,7 +44,7 @@ public class SelectLevel : MonoBehaviour
 	//*********************
 	private	void zamkiDestr()
 	{
-		if(levelIndex>20)
+		if(levelIndex>MainMenu.TOTAL_LEVELS)
 		{
 			GameObject[] go = GameObject.FindGameObjectsWithTag("zamki");
 			for(int i=0; i<go.Length; i++)
@@ -119,7 +119,7 @@ public class SelectLevel : MonoBehaviour
 		StartCoroutine(animateNext2());	
 		flag = false;
 	}
-	else if (Game.levelIndex > 20) {			
+	else if (Game.levelIndex > MainMenu.TOTAL_LEVELS) {			
 			zamkiDestr();
 			float x = -2700.0f;
 			float y = container.transform.position.y;
@@ -139,7 +139,7 @@ public class SelectLevel : MonoBehaviour
 		btEmpty.collider.enabled = false;
 		btEmpty.transform.GetChild(0).renderer.enabled = false;
 		
-		for (int i = 1; i <= 20; i++)
+		for (int i = 1; i <= MainMenu.TOTAL_LEVELS; i++)
 		{
 			// Every btLevel1..btLevel20 and btLevelLock1..btLevelLock20 must exist and be active.
 			// Otherwise Find returns null and the next access throws.

@@ -4,7 +4,7 @@ public class Splash : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Application.LoadLevel("MainMenu");
-		// A value of -1 disables screen dimming, and the setting outlasts the scene change.
-		Screen.sleepTimeout = -1;
+		// NeverSleep disables screen dimming, and the setting outlasts the scene change.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 }
