@@ -652,7 +652,7 @@ public class Game : MonoBehaviour
 
         // enemiesTotal counts only cells coded 3, 4 or 5; on a level with none this divides zero
         // by zero and the gauge scale becomes NaN.
-        float scaleShkala = (float)enemiesDead/(float)enemiesTotal;
+        float scaleShkala = (float)enemiesDead/enemiesTotal;
         shkala.localScale = new Vector3(1, scaleShkala, 1);
         
         drawUI();

@@ -49,7 +49,7 @@ public class Hero : MonoBehaviour {
 		animCurrent.renderer.enabled = false;
 		animCurrent = animations[ind];
 		animCurrent.renderer.enabled = true;
-		AnimSprite anim = (AnimSprite)animCurrent.GetComponent<AnimSprite>();
+		AnimSprite anim = animCurrent.GetComponent<AnimSprite>();
 		
 		anim.curFrame = 0;
 	}
@@ -158,7 +158,7 @@ public class Hero : MonoBehaviour {
 			Vector3 pos = transform.localPosition;
 			pos.x = Mathf.MoveTowards(pos.x, xToMove, speed*Time.deltaTime);
 			pos.y = Mathf.MoveTowards(pos.y, yToMove, speed*Time.deltaTime);
-			AnimSprite anim = (AnimSprite)animCurrent.GetComponent<AnimSprite>();
+			AnimSprite anim = animCurrent.GetComponent<AnimSprite>();
 			// hit() may run on several frames while the frame is 4, but Enemy.hit ignores calls
 			// once its state leaves 0.
 			if(anim.curFrame == 4) {

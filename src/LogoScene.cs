@@ -51,13 +51,10 @@ public class LogoScene : MonoBehaviour {
     /// </summary>
     private string getSystemLang()
     {
-        string language = string.Empty;
-        string locate = string.Empty;
-
-        language = Application.systemLanguage.ToString().ToLower();
-        locate += language[0].ToString() + language[1].ToString();
-        Debug.Log("s = " + locate.ToString());
-        return locate.ToString();
+        string language = Application.systemLanguage.ToString().ToLower();
+        string locate = language[0].ToString() + language[1].ToString();
+        Debug.Log("s = " + locate);
+        return locate;
 
        
     }

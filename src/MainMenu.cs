@@ -81,8 +81,8 @@ public class MainMenu : MonoBehaviour
 		SCREEN_HEIGHT = (int)(topplane.y - bottomplane.y);
 
 		Vector3 sc = mainContainer.localScale;
-		sc.x *= (float)SCREEN_WIDTH/1280f;
-		sc.y *= (float)SCREEN_HEIGHT/800f;
+		sc.x *= SCREEN_WIDTH/1280f;
+		sc.y *= SCREEN_HEIGHT/800f;
 		mainContainer.localScale = sc;
 
 		// The loading panel gets the same scale so that it lines up with the menu.

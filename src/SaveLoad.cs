@@ -37,7 +37,7 @@ public class SaveLoad
 	 else if(MainMenu.current_platform == 2)
 	 {
 	  file_name += fileName;
-	  Debug.Log("......Path PC:"+file_name.ToString());	 
+	  Debug.Log("......Path PC:"+file_name);	 
 	 }
 	 else if(MainMenu.current_platform == 3)
 	 {

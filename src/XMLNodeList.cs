@@ -9,9 +9,8 @@ public class XMLNodeList : ArrayList
 	/****************************************************/
 	public XMLNode Pop () 
 	{
-		XMLNode temp = null;
 		// The list must not be empty, or the indexer throws. Count - 1 is the last index.
-		temp = (XMLNode) this [Count - 1];
+		XMLNode temp = (XMLNode) this [Count - 1];
 		Remove (temp);		
 		return temp;
 	}

@@ -38,7 +38,6 @@ public class guiText{
 	}
 	
 	private void loadLangAssets(){
-		langFile =new TextAsset();
 		langFile= (TextAsset)Resources.Load("Localization", typeof(TextAsset));	
 	}
 	
@@ -99,7 +98,7 @@ public class guiText{
 	public float getTextHeight(float textSize) {
 		// The printed height is scaled by screen height relative to 320, then by 20; the textSize
 		// argument is not used.
-		return ((Text.font.CalculatePrintedSize(Text.text, true, UIFont.SymbolStyle.None) * Screen.height / 320 * 20) / 1).y;
+		return (Text.font.CalculatePrintedSize(Text.text, true, UIFont.SymbolStyle.None) * Screen.height / 320 * 20).y;
 
 	}
 	

@@ -112,7 +112,6 @@ namespace UnityEngine
         readonly string m_text;
         readonly byte[] m_bytes;
 
-        public TextAsset() : this("", new byte[0]) { }
         public TextAsset(string text, byte[] bytes) { m_text = text; m_bytes = bytes; }
 
         public string text { get { return m_text; } }

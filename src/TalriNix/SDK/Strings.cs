@@ -106,11 +106,7 @@ namespace TalriNix.SDK
 			IntPtr ptr = Natives.stringsGetPropertyStr(intexw.ptr());
 			intexw.release();
 			
-			string val = null;
-			IntPtrExR intexr = new IntPtrExR(ptr);
-			val = intexr.readString();
-			
-			return val;
+			return new IntPtrExR(ptr).readString();
 		}		
 	}
 }

@@ -52,7 +52,7 @@ namespace TalriNix.SDK.Utils
 		///////
 		public int readInt32()
 		{			
-			int val = (int)Marshal.ReadInt32(ptr_, pos_);			
+			int val = Marshal.ReadInt32(ptr_, pos_);			
 			pos_ += 4;
 			
 			return val;			
@@ -73,7 +73,7 @@ namespace TalriNix.SDK.Utils
 		///////
 		public long readInt64()
 		{			
-			long val = (long)Marshal.ReadInt64(ptr_, pos_);			
+			long val = Marshal.ReadInt64(ptr_, pos_);			
 			pos_ += 8;
 			
 			return val;			
@@ -97,7 +97,7 @@ namespace TalriNix.SDK.Utils
 		///////
 		public byte readInt8()
 		{	
-			byte val = (byte)Marshal.ReadByte(ptr_, pos_);			
+			byte val = Marshal.ReadByte(ptr_, pos_);			
 			pos_ += 1;
 			
 			return val;			

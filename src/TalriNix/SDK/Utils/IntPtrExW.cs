@@ -109,7 +109,7 @@ namespace TalriNix.SDK.Utils
 			byte[] bytes = System.Text.Encoding.Default.GetBytes(str);
 			
 			writeInt8Array(bytes);
-			writeInt8((byte)0);
+			writeInt8(0);
 		}
 		
 		
