@@ -400,14 +400,14 @@ public class Game : MonoBehaviour
 
 
         // *************** button pause *******************
-        Vector3 ppos = btPause.transform.position;
-		Vector3 ppos2 = soundGame.transform.position;
+        Vector3 pausePos = btPause.transform.position;
+		Vector3 soundPos = soundGame.transform.position;
         // The pause and sound buttons are pinned 70 and 180 units from the left screen edge
         // whatever the aspect ratio.
-        ppos.x = (coords.x+70);
-		ppos2.x = (coords.x+180);
-        btPause.transform.position = ppos;
-		soundGame.transform.position = ppos2;
+        pausePos.x = (coords.x+70);
+		soundPos.x = (coords.x+180);
+        btPause.transform.position = pausePos;
+		soundGame.transform.position = soundPos;
 
     }
 

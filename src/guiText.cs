@@ -12,7 +12,7 @@ public class guiText{
 	private Camera cameraDrawGui;
 	private UILabel Text;
 	public string globLang;
-	private string ourName;
+	private string nodeName;
 	private Vector3 position;
 
 	/// <summary>
@@ -20,7 +20,7 @@ public class guiText{
 	/// text.
 	/// </summary>
 	public guiText(string nameLabel, string node){
-		ourName=node;
+		nodeName=node;
 		globLang=MainMenu.lang;
 		loadLangAssets();
 		initXmlFiles();
@@ -29,7 +29,7 @@ public class guiText{
 	}
 	
 	public guiText(string nameLabel, string node, int x){
-		ourName=node;
+		nodeName=node;
 		globLang=MainMenu.lang;
 		loadLangAssets();
 		initXmlFiles();
@@ -52,7 +52,7 @@ public class guiText{
 		string str=string.Empty;
 		// Tags are named by language, an underscore and the node name; a missing tag gives empty
 		// text and duplicate tags are joined.
-		XmlNodeList tag = langXml.GetElementsByTagName(globLang+"_"+ourName);
+		XmlNodeList tag = langXml.GetElementsByTagName(globLang+"_"+nodeName);
 		for(int i = 0; i < tag.Count; i++){
 			str+=tag[i].InnerXml;
 		}

@@ -20,7 +20,7 @@ public class inneractiveAdPlugin : MonoBehaviour {
   private float temp_time;
   private float delta;
   private bool flying;
-  private bool flag;
+  private bool rising;
   private float dy;
 	
   private bool isPlaying = true;
@@ -92,15 +92,15 @@ public class inneractiveAdPlugin : MonoBehaviour {
   /// </summary>
   private void MoveFlying() {
 	if(flying) {
-	  if(flag == true) {
+	  if(rising == true) {
 	    dy = dy + speed;
 	    if(dy > (tempPosition.y + amplitude)) 
-	       flag = false;
+	       rising = false;
 	  }
 	  else {
 	    dy = dy - speed;
 	    if(dy < tempPosition.y)
-	       flag = true;
+	       rising = true;
 	  }
 	}
   }
@@ -111,7 +111,7 @@ public class inneractiveAdPlugin : MonoBehaviour {
 	delta = Time.time;
 	temp_time = 0;
 	flying = true;
-	flag = true;
+	rising = true;
 	// Stop clears flying and isPlaying, so Update calls Play after start_time.
 	Stop();
   }
